@@ -1,0 +1,369 @@
+// Stand-in for Unity's object model (UnityEngine.Object, GameObject, Component, Behaviour, MonoBehaviour, Transform,
+// RectTransform): only what the game's scripts, the example and the tests call, so that they run without the engine.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        internal bool destroyed;
+
+        public virtual string name { get; set; }
+
+        internal virtual bool Alive => !destroyed;
+
+        /// <summary>
+        /// As in Unity, a destroyed object reads as null.
+        /// </summary>
+        public static implicit operator bool(Object obj)
+        {
+            return !ReferenceEquals(obj, null) && obj.Alive;
+        }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            if (!a || !b)
+            {
+                return !a && !b;
+            }
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b)
+        {
+            return !(a == b);
+        }
+
+        public override bool Equals(object other)
+        {
+            return other is Object obj && this == obj;
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return Copy(original, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            T copy = Copy(original, null, obj => { obj.transform.position = position; obj.transform.rotation = rotation; });
+            return copy;
+        }
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            return Copy(original, parent, null);
+        }
+
+        /// <summary>
+        /// The object and its children go at the end of the frame.
+        /// </summary>
+        public static void Destroy(Object obj)
+        {
+            if (obj is GameObject gameObject && gameObject)
+            {
+                Host.destroyQueue.Add(gameObject);
+            }
+        }
+
+        /// <summary>
+        /// A deep copy of the GameObject, its children and their components; references to parts of the copied tree point
+        /// to their copies, as Unity's do.
+        /// </summary>
+        private static T Copy<T>(T original, Transform parent, Action<GameObject> place) where T : Object
+        {
+            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+            var copies = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            GameObject copy = CopyTree(source, copies);
+            foreach (KeyValuePair<Object, Object> pair in copies)
+            {
+                if (pair.Key is Component component && !(component is Transform))
+                {
+                    for (Type type = component.GetType(); type != typeof(MonoBehaviour) && type != typeof(Component); type = type.BaseType)
+                    {
+                        foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        {
+                            object value = field.GetValue(component);
+                            field.SetValue(pair.Value, value is Object obj && copies.TryGetValue(obj, out Object mapped) ? mapped : value);
+                        }
+                    }
+                }
+            }
+            copy.name = source.name + "(Clone)";
+            copy.transform.SetParent(parent);
+            place?.Invoke(copy);
+            Host.Awaken(copy);
+            return (T)copies[original];
+        }
+
+        private static GameObject CopyTree(GameObject source, Dictionary<Object, Object> copies)
+        {
+            var copy = new GameObject(source.name) { tag = source.tag, layer = source.layer, active = source.activeSelf };
+            copies[source] = copy;
+            foreach (Component component in source.components)
+            {
+                copies[component] = copy.AddComponent(component.GetType());
+            }
+            copy.transform.localPosition = source.transform.localPosition;
+            copy.transform.localAngle = source.transform.localAngle;
+            copy.transform.localScale = source.transform.localScale;
+            foreach (Transform child in source.transform.children)
+            {
+                CopyTree(child.gameObject, copies).transform.SetParent(copy.transform);
+            }
+            return copy;
+        }
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool active = true;
+        internal bool awoken;
+        internal bool isAsset;
+
+        public string tag = "Untagged";
+        public int layer;
+
+        /// <summary>
+        /// A new object is in the active scene from the start.
+        /// </summary>
+        public GameObject(string name)
+        {
+            this.name = name;
+            AddComponent(typeof(Transform));
+            Host.objects.Add(this);
+        }
+
+        public Transform transform => (Transform)components[0];
+
+        public bool activeSelf => active;
+
+        internal bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+
+        /// <summary>
+        /// Active in the scene: only such objects get messages, collide and are found.
+        /// </summary>
+        internal bool live => !destroyed && !isAsset && activeInHierarchy;
+
+        public void SetActive(bool value)
+        {
+            active = value;
+            if (value)
+            {
+                Host.Awaken(this);
+            }
+            else
+            {
+                Host.routines.RemoveAll(routine => !routine.owner.gameObject.live);
+            }
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return this.tag == tag;
+        }
+
+        public T GetComponent<T>()
+        {
+            foreach (Component component in components)
+            {
+                if (component is T found)
+                {
+                    return found;
+                }
+            }
+            return default;
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        /// <summary>
+        /// A Transform type, such as RectTransform, takes the place of the object's transform.
+        /// </summary>
+        internal Component AddComponent(Type type)
+        {
+            var component = (Component)Activator.CreateInstance(type, true);
+            component.gameObject = this;
+            if (component is Transform && components.Count > 0)
+            {
+                components[0] = component;
+            }
+            else
+            {
+                components.Add(component);
+            }
+            return component;
+        }
+
+        public static GameObject Find(string name)
+        {
+            return Host.objects.Find(obj => obj.live && obj.name == name);
+        }
+    }
+
+    public class Component : Object
+    {
+        public GameObject gameObject { get; internal set; }
+
+        public Transform transform => gameObject.transform;
+
+        public override string name
+        {
+            get { return gameObject.name; }
+            set { gameObject.name = value; }
+        }
+
+        internal override bool Alive => gameObject.Alive;
+
+        public bool CompareTag(string tag)
+        {
+            return gameObject.CompareTag(tag);
+        }
+
+        public T GetComponent<T>()
+        {
+            return gameObject.GetComponent<T>();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            T found = gameObject.activeInHierarchy ? GetComponent<T>() : default;
+            for (int i = 0; found == null && i < transform.children.Count; i++)
+            {
+                found = transform.children[i].GetComponentInChildren<T>();
+            }
+            return found;
+        }
+    }
+
+    public class Behaviour : Component
+    {
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool started;
+
+        /// <summary>
+        /// Runs the routine to its first yield at once; the host resumes it each frame after Update.
+        /// </summary>
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            var started = new Host.Routine { owner = this, body = routine };
+            if (started.Next())
+            {
+                Host.routines.Add(started);
+            }
+            return new Coroutine();
+        }
+    }
+
+    /// <summary>
+    /// Positions and turns are kept local to the parent; this game turns objects about z only.
+    /// </summary>
+    public class Transform : Component
+    {
+        private Transform parentTransform;
+        internal readonly List<Transform> children = new List<Transform>();
+        internal Vector3 localPosition;
+        internal float localAngle;
+
+        public Vector3 localScale = new Vector3(1f, 1f, 1f);
+
+        /// <summary>
+        /// Setting the parent keeps the world position, as in Unity.
+        /// </summary>
+        public Transform parent
+        {
+            get { return parentTransform; }
+            set
+            {
+                Vector3 world = position;
+                SetParent(value);
+                position = world;
+            }
+        }
+
+        public Vector3 position
+        {
+            get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
+            set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+        }
+
+        public Quaternion rotation
+        {
+            get { return new Quaternion(parentTransform == null ? localAngle : parentTransform.rotation.angle + localAngle); }
+            set { localAngle = value.angle - (parentTransform == null ? 0f : parentTransform.rotation.angle); }
+        }
+
+        internal Vector2 lossyScale => parentTransform == null
+            ? (Vector2)localScale
+            : new Vector2(parentTransform.lossyScale.x * localScale.x, parentTransform.lossyScale.y * localScale.y);
+
+        internal void SetParent(Transform value)
+        {
+            parentTransform?.children.Remove(this);
+            parentTransform = value;
+            value?.children.Add(this);
+        }
+
+        public Transform Find(string childName)
+        {
+            return children.Find(child => child.name == childName);
+        }
+
+        /// <summary>
+        /// Moves along the object's own axes.
+        /// </summary>
+        public void Translate(Vector3 translation)
+        {
+            position += rotation * translation;
+        }
+
+        public void Rotate(float xAngle, float yAngle, float zAngle)
+        {
+            localAngle += zAngle;
+        }
+
+        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
+        {
+            localAngle += zAngle;
+        }
+
+        /// <summary>
+        /// From this transform's space to the world: scale, turn, move, then the same for each parent.
+        /// </summary>
+        private Vector3 TransformPoint(Vector3 point)
+        {
+            Vector3 local = localPosition + new Quaternion(localAngle) * Vector3.Scale(localScale, point);
+            return parentTransform == null ? local : parentTransform.TransformPoint(local);
+        }
+
+        private Vector3 InverseTransformPoint(Vector3 point)
+        {
+            Vector3 local = new Quaternion(-localAngle) * ((parentTransform == null ? point : parentTransform.InverseTransformPoint(point)) - localPosition);
+            return new Vector3(local.x / localScale.x, local.y / localScale.y, local.z / localScale.z);
+        }
+    }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 anchoredPosition
+        {
+            get { return localPosition; }
+            set { localPosition = value; }
+        }
+    }
+}

@@ -9,9 +9,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        /// <summary>
-        /// Every frame lasts 0.02 s of game time, scaled.
-        /// </summary>
+        // Every frame lasts 0.02 s of game time, scaled.
         public static float deltaTime => 0.02f * timeScale;
 
         public static float timeScale { get; set; } = 1f;
@@ -19,51 +17,29 @@ namespace UnityEngine
         internal static float time;
     }
 
-    /// <summary>
-    /// Unity's log goes to its console, not to the screen: here, to standard error.
-    /// </summary>
+    // Unity's log goes to its console, not to the screen: here, to standard error.
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.Error.WriteLine(message);
-        }
+        public static void Log(object message) => Console.Error.WriteLine(message);
 
-        public static void LogError(object message)
-        {
-            Console.Error.WriteLine("Error: " + message);
-        }
+        public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
     }
 
-    /// <summary>
-    /// The default input settings: Horizontal is RightArrow or D minus LeftArrow or A, Jump is Space; other names read
-    /// false or 0. Keys pressed or let go count as down or up for one frame.
-    /// </summary>
+    // The default input settings: Horizontal is RightArrow or D minus LeftArrow or A, Jump is Space; other names read
+    // false or 0. Keys pressed or let go count as down or up for one frame.
     public static class Input
     {
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 
-        public static bool GetKey(KeyCode key)
-        {
-            return held.Contains(key);
-        }
+        public static bool GetKey(KeyCode key) => held.Contains(key);
 
-        public static bool GetButton(string buttonName)
-        {
-            return buttonName == "Jump" && held.Contains(KeyCode.Space);
-        }
+        public static bool GetButton(string buttonName) => buttonName == "Jump" && held.Contains(KeyCode.Space);
 
-        public static bool GetButtonDown(string buttonName)
-        {
-            return buttonName == "Jump" && down.Contains(KeyCode.Space);
-        }
+        public static bool GetButtonDown(string buttonName) => buttonName == "Jump" && down.Contains(KeyCode.Space);
 
-        public static bool GetButtonUp(string buttonName)
-        {
-            return buttonName == "Jump" && up.Contains(KeyCode.Space);
-        }
+        public static bool GetButtonUp(string buttonName) => buttonName == "Jump" && up.Contains(KeyCode.Space);
 
         public static float GetAxisRaw(string axisName)
         {
@@ -79,10 +55,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static void Quit()
-        {
-            Host.QuitCalled = true;
-        }
+        public static void Quit() => Host.QuitCalled = true;
     }
 
     public static class Resources
@@ -95,10 +68,8 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// Kept in one JSON file outside the repository (the setting UNITY_PLAYERPREFS names another), so a second run still
-    /// has them; written by Save.
-    /// </summary>
+    // Kept in one JSON file outside the repository (the setting UNITY_PLAYERPREFS names another), so a second run still
+    // has them; written by Save.
     public static class PlayerPrefs
     {
         private static Dictionary<string, string> values;
@@ -110,20 +81,11 @@ namespace UnityEngine
             ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath))
             : new Dictionary<string, string>();
 
-        public static string GetString(string key)
-        {
-            return Values.TryGetValue(key, out string value) ? value : "";
-        }
+        public static string GetString(string key) => Values.TryGetValue(key, out string value) ? value : "";
 
-        public static void SetString(string key, string value)
-        {
-            Values[key] = value;
-        }
+        public static void SetString(string key, string value) => Values[key] = value;
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-        }
+        public static void DeleteAll() => Values.Clear();
 
         public static void Save()
         {
@@ -132,17 +94,12 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// Public fields to and from JSON; null or an empty string reads as null.
-    /// </summary>
+    // Public fields to and from JSON; null or an empty string reads as null.
     public static class JsonUtility
     {
         private static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 
-        public static string ToJson(object obj)
-        {
-            return JsonSerializer.Serialize(obj, obj.GetType(), options);
-        }
+        public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
 
         public static T FromJson<T>(string json)
         {

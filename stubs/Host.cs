@@ -20,9 +20,7 @@ namespace UnityEngine
 
             internal bool Ready => frame >= wakeFrame && Time.time >= wakeTime;
 
-            /// <summary>
-            /// Runs to the next yield: null waits a frame, WaitForSeconds that much scaled time. False once it has ended.
-            /// </summary>
+            // Runs to the next yield: null waits a frame, WaitForSeconds that much scaled time. False once it has ended.
             internal bool Next()
             {
                 if (!body.MoveNext())
@@ -39,27 +37,19 @@ namespace UnityEngine
         internal static readonly List<Routine> routines = new List<Routine>();
         internal static readonly List<GameObject> destroyQueue = new List<GameObject>();
         private static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
-        private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         private static int frame;
         private static bool building;
         internal static int activeScene = -1;
         internal static int pendingScene = -1;
 
-        public static bool QuitCalled { get; internal set; }
+        public static bool QuitCalled { get; set; }
 
-        /// <summary>
-        /// Every object of the scene, children and inactive ones too, in the order they were made.
-        /// </summary>
+        // Every object of the scene, children and inactive ones too, in the order they were made.
         public static IReadOnlyList<GameObject> Objects => objects;
 
-        public static void AddScene(int buildIndex, Action build)
-        {
-            scenes[buildIndex] = build;
-        }
+        public static void AddScene(int buildIndex, Action build) => scenes[buildIndex] = build;
 
-        /// <summary>
-        /// Makes the object and its children a prefab: outside the scene, with no messages, not found by Find.
-        /// </summary>
+        // Makes the object and its children a prefab: outside the scene, with no messages, not found by Find.
         public static void MakeAsset(GameObject prefab)
         {
             prefab.isAsset = true;
@@ -70,10 +60,7 @@ namespace UnityEngine
             }
         }
 
-        public static void AddResource(string path, GameObject asset)
-        {
-            Resources.assets[path] = asset;
-        }
+        public static void AddResource(string path, GameObject asset) => Resources.assets[path] = asset;
 
         public static void Press(KeyCode key)
         {
@@ -91,9 +78,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// Destroys every scene object, builds the scene of that build index and runs Awake on its active objects.
-        /// </summary>
+        // Destroys every scene object, builds the scene of that build index and runs Awake on its active objects.
         public static void LoadScene(int buildIndex)
         {
             pendingScene = -1;
@@ -111,19 +96,11 @@ namespace UnityEngine
             building = true;
             build();
             building = false;
-            foreach (GameObject obj in objects.ToArray())
-            {
-                if (obj.transform.parent == null)
-                {
-                    Awaken(obj);
-                }
-            }
+            objects.Where(obj => obj.transform.parent == null).ToList().ForEach(Awaken);
         }
 
-        /// <summary>
-        /// One frame in Unity's order: a pending scene load, Start, FixedUpdate and the physics step, Update,
-        /// coroutines, pending Destroys; then the key edges are cleared.
-        /// </summary>
+        // One frame in Unity's order: a pending scene load, Start, FixedUpdate and the physics step, Update, coroutines,
+        // pending Destroys; then the key edges are cleared.
         public static void Frame()
         {
             if (pendingScene >= 0)
@@ -160,22 +137,9 @@ namespace UnityEngine
             Input.up.Clear();
         }
 
-        internal static List<T> Live<T>()
-        {
-            var found = new List<T>();
-            foreach (GameObject obj in objects)
-            {
-                if (obj.live)
-                {
-                    found.AddRange(obj.components.OfType<T>());
-                }
-            }
-            return found;
-        }
+        internal static List<T> Live<T>() => objects.Where(obj => obj.live).SelectMany(obj => obj.components.OfType<T>()).ToList();
 
-        /// <summary>
-        /// Runs Awake once on an active object that has not had it, then on its active children.
-        /// </summary>
+        // Runs Awake once on an active object that has not had it, then on its active children.
         internal static void Awaken(GameObject obj)
         {
             if (building || !obj.live)
@@ -193,24 +157,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// Calls the message, private or public, on each behaviour of an active object.
-        /// </summary>
-        internal static void Send(GameObject obj, string message, object argument)
-        {
-            foreach (MonoBehaviour behaviour in obj.components.OfType<MonoBehaviour>().ToArray())
-            {
-                Send(behaviour, message, argument);
-            }
-        }
+        // Calls the message, private or public, on each behaviour of an active object.
+        internal static void Send(GameObject obj, string message, object argument) =>
+            obj.GetComponents<MonoBehaviour>().ToList().ForEach(behaviour => Send(behaviour, message, argument));
 
-        private static void SendAll(string message)
-        {
-            foreach (MonoBehaviour behaviour in Live<MonoBehaviour>())
-            {
-                Send(behaviour, message, null);
-            }
-        }
+        private static void SendAll(string message) => Live<MonoBehaviour>().ForEach(behaviour => Send(behaviour, message, null));
 
         private static void Send(MonoBehaviour behaviour, string message, object argument)
         {
@@ -218,14 +169,7 @@ namespace UnityEngine
             {
                 return;
             }
-            if (!messages.TryGetValue((behaviour.GetType(), message), out MethodInfo method))
-            {
-                for (Type type = behaviour.GetType(); method == null && type != typeof(MonoBehaviour); type = type.BaseType)
-                {
-                    method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                }
-                messages[(behaviour.GetType(), message)] = method;
-            }
+            MethodInfo method = behaviour.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             object[] arguments = method?.GetParameters().Length == 1 ? new[] { argument } : null;
             method?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, arguments, null);
         }
@@ -256,17 +200,9 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        /// <summary>
-        /// The load is done at the start of the next frame.
-        /// </summary>
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            Host.pendingScene = sceneBuildIndex;
-        }
+        // The load is done at the start of the next frame.
+        public static void LoadScene(int sceneBuildIndex) => Host.pendingScene = sceneBuildIndex;
 
-        public static Scene GetActiveScene()
-        {
-            return new Scene { buildIndex = Host.activeScene };
-        }
+        public static Scene GetActiveScene() => new Scene { buildIndex = Host.activeScene };
     }
 }

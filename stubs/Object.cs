@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -15,13 +16,8 @@ namespace UnityEngine
 
         internal virtual bool Alive => !destroyed;
 
-        /// <summary>
-        /// As in Unity, a destroyed object reads as null.
-        /// </summary>
-        public static implicit operator bool(Object obj)
-        {
-            return !ReferenceEquals(obj, null) && obj.Alive;
-        }
+        // As in Unity, a destroyed object reads as null.
+        public static implicit operator bool(Object obj) => !ReferenceEquals(obj, null) && obj.Alive;
 
         public static bool operator ==(Object a, Object b)
         {
@@ -37,35 +33,20 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public override bool Equals(object other)
-        {
-            return other is Object obj && this == obj;
-        }
+        public override bool Equals(object other) => other is Object obj && this == obj;
 
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
+        public override int GetHashCode() => base.GetHashCode();
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Copy(original, null, null);
-        }
+        public static T Instantiate<T>(T original) where T : Object => Copy(original, null, null);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            T copy = Copy(original, null, obj => { obj.transform.position = position; obj.transform.rotation = rotation; });
-            return copy;
+            return Copy(original, null, obj => { obj.transform.position = position; obj.transform.rotation = rotation; });
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return Copy(original, parent, null);
-        }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => Copy(original, parent, null);
 
-        /// <summary>
-        /// The object and its children go at the end of the frame.
-        /// </summary>
+        // The object and its children go at the end of the frame.
         public static void Destroy(Object obj)
         {
             if (obj is GameObject gameObject && gameObject)
@@ -74,10 +55,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>
-        /// A deep copy of the GameObject, its children and their components; references to parts of the copied tree point
-        /// to their copies, as Unity's do.
-        /// </summary>
+        // A deep copy of the GameObject, its children and their components' fields; references to parts of the copied
+        // tree point to their copies, as Unity's do.
         private static T Copy<T>(T original, Transform parent, Action<GameObject> place) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
@@ -133,9 +112,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        /// <summary>
-        /// A new object is in the active scene from the start.
-        /// </summary>
         public GameObject(string name)
         {
             this.name = name;
@@ -149,9 +125,7 @@ namespace UnityEngine
 
         internal bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        /// <summary>
-        /// Active in the scene: only such objects get messages, collide and are found.
-        /// </summary>
+        // Only objects active in the scene get messages, collide and are found.
         internal bool live => !destroyed && !isAsset && activeInHierarchy;
 
         public void SetActive(bool value)
@@ -167,31 +141,15 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
+        public bool CompareTag(string tag) => this.tag == tag;
 
-        public T GetComponent<T>()
-        {
-            foreach (Component component in components)
-            {
-                if (component is T found)
-                {
-                    return found;
-                }
-            }
-            return default;
-        }
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-        public T AddComponent<T>() where T : Component
-        {
-            return (T)AddComponent(typeof(T));
-        }
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-        /// <summary>
-        /// A Transform type, such as RectTransform, takes the place of the object's transform.
-        /// </summary>
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+        // A RectTransform takes the place of the object's Transform.
         internal Component AddComponent(Type type)
         {
             var component = (Component)Activator.CreateInstance(type, true);
@@ -207,10 +165,7 @@ namespace UnityEngine
             return component;
         }
 
-        public static GameObject Find(string name)
-        {
-            return Host.objects.Find(obj => obj.live && obj.name == name);
-        }
+        public static GameObject Find(string name) => Host.objects.Find(obj => obj.live && obj.name == name);
     }
 
     public class Component : Object
@@ -227,15 +182,9 @@ namespace UnityEngine
 
         internal override bool Alive => gameObject.Alive;
 
-        public bool CompareTag(string tag)
-        {
-            return gameObject.CompareTag(tag);
-        }
+        public bool CompareTag(string tag) => gameObject.CompareTag(tag);
 
-        public T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
 
         public T GetComponentInChildren<T>()
         {
@@ -256,9 +205,7 @@ namespace UnityEngine
     {
         internal bool started;
 
-        /// <summary>
-        /// Runs the routine to its first yield at once; the host resumes it each frame after Update.
-        /// </summary>
+        // Runs the routine to its first yield at once; the host resumes it each frame after Update.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             var started = new Host.Routine { owner = this, body = routine };
@@ -270,9 +217,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// Positions and turns are kept local to the parent; this game turns objects about z only.
-    /// </summary>
+    // Positions and turns are kept local to the parent; this game turns objects about z only.
     public class Transform : Component
     {
         private Transform parentTransform;
@@ -282,9 +227,7 @@ namespace UnityEngine
 
         public Vector3 localScale = new Vector3(1f, 1f, 1f);
 
-        /// <summary>
-        /// Setting the parent keeps the world position, as in Unity.
-        /// </summary>
+        // Setting the parent keeps the world position, as in Unity.
         public Transform parent
         {
             get { return parentTransform; }
@@ -308,10 +251,6 @@ namespace UnityEngine
             set { localAngle = value.angle - (parentTransform == null ? 0f : parentTransform.rotation.angle); }
         }
 
-        internal Vector2 lossyScale => parentTransform == null
-            ? (Vector2)localScale
-            : new Vector2(parentTransform.lossyScale.x * localScale.x, parentTransform.lossyScale.y * localScale.y);
-
         internal void SetParent(Transform value)
         {
             parentTransform?.children.Remove(this);
@@ -319,32 +258,15 @@ namespace UnityEngine
             value?.children.Add(this);
         }
 
-        public Transform Find(string childName)
-        {
-            return children.Find(child => child.name == childName);
-        }
+        public Transform Find(string childName) => children.Find(child => child.name == childName);
 
-        /// <summary>
-        /// Moves along the object's own axes.
-        /// </summary>
-        public void Translate(Vector3 translation)
-        {
-            position += rotation * translation;
-        }
+        public void Translate(Vector3 translation) => position += rotation * translation;
 
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            localAngle += zAngle;
-        }
+        public void Rotate(float xAngle, float yAngle, float zAngle) => localAngle += zAngle;
 
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-        {
-            localAngle += zAngle;
-        }
+        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) => localAngle += zAngle;
 
-        /// <summary>
-        /// From this transform's space to the world: scale, turn, move, then the same for each parent.
-        /// </summary>
+        // From this transform's space to the world: scale, turn, move, then the same for each parent.
         private Vector3 TransformPoint(Vector3 point)
         {
             Vector3 local = localPosition + new Quaternion(localAngle) * Vector3.Scale(localScale, point);

@@ -22,13 +22,11 @@ namespace UnityEngine
     {
         public Vector2 size = new Vector2(1f, 1f);
 
-        /// <summary>
-        /// Centred on the position, size times the absolute scale.
-        /// </summary>
+        // Centred on the position, size times the absolute scale.
         internal override Box Bounds()
         {
             Vector2 center = transform.position;
-            Vector2 scale = transform.lossyScale;
+            Vector3 scale = transform.localScale;
             float halfWidth = size.x * Math.Abs(scale.x) / 2f;
             float halfHeight = size.y * Math.Abs(scale.y) / 2f;
             return new Box(center.x - halfWidth, center.y - halfHeight, center.x + halfWidth, center.y + halfHeight);
@@ -37,53 +35,28 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        internal Collision2D(GameObject other)
-        {
-            gameObject = other;
-        }
+        internal Collision2D(GameObject other) => gameObject = other;
 
         public GameObject gameObject { get; }
     }
 
-    internal readonly struct Box
+    internal readonly record struct Box(float minX, float minY, float maxX, float maxY)
     {
-        private const float Epsilon = 1e-4f;
-        internal readonly float minX, minY, maxX, maxY;
+        internal const float Epsilon = 1e-4f;
 
-        internal Box(float minX, float minY, float maxX, float maxY)
-        {
-            this.minX = minX;
-            this.minY = minY;
-            this.maxX = maxX;
-            this.maxY = maxY;
-        }
+        // Boxes within the margin of each other: a negative margin asks for an overlap, a positive one lets touching count.
+        internal bool Meets(Box other, float margin) =>
+            minX < other.maxX + margin && other.minX < maxX + margin && minY < other.maxY + margin && other.minY < maxY + margin;
 
-        internal bool Overlaps(Box other)
-        {
-            return minX < other.maxX - Epsilon && other.minX < maxX - Epsilon && minY < other.maxY - Epsilon && other.minY < maxY - Epsilon;
-        }
-
-        internal bool Touches(Box other)
-        {
-            return minX <= other.maxX + Epsilon && other.minX <= maxX + Epsilon && minY <= other.maxY + Epsilon && other.minY <= maxY + Epsilon;
-        }
-
-        /// <summary>
-        /// The box together with all it passes through on a move by (dx, dy).
-        /// </summary>
-        internal Box Swept(float dx, float dy)
-        {
-            return new Box(minX + Math.Min(dx, 0f), minY + Math.Min(dy, 0f), maxX + Math.Max(dx, 0f), maxY + Math.Max(dy, 0f));
-        }
+        // The box together with all it passes through on a move by (dx, dy).
+        internal Box Swept(float dx, float dy) => new Box(minX + Math.Min(dx, 0f), minY + Math.Min(dy, 0f), maxX + Math.Max(dx, 0f), maxY + Math.Max(dy, 0f));
     }
 
     public static class Physics2D
     {
         private static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
-        /// <summary>
-        /// The first active collider on a layer in the mask whose box comes within the radius of the point.
-        /// </summary>
+        // The first active collider on a layer in the mask whose box comes within the radius of the point.
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
         {
             foreach (Collider2D collider in Host.Live<Collider2D>())
@@ -99,14 +72,9 @@ namespace UnityEngine
             return null;
         }
 
-        internal static void ClearContacts()
-        {
-            contacts.Clear();
-        }
+        internal static void ClearContacts() => contacts.Clear();
 
-        /// <summary>
-        /// Gravity and the moves of every body, then the messages of each pair that overlaps or touches.
-        /// </summary>
+        // Gravity and the moves of every body, then the messages of each pair that overlaps or touches.
         internal static void Step(float deltaTime)
         {
             List<Collider2D> colliders = Host.Live<Collider2D>();
@@ -131,7 +99,7 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     bool moving = a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null;
-                    if (!moving || a.gameObject == b.gameObject || !a.gameObject.live || !b.gameObject.live || !a.Bounds().Touches(b.Bounds()))
+                    if (!moving || a.gameObject == b.gameObject || !a.gameObject.live || !b.gameObject.live || !a.Bounds().Meets(b.Bounds(), Box.Epsilon))
                     {
                         continue;
                     }
@@ -157,10 +125,8 @@ namespace UnityEngine
             contacts = touching;
         }
 
-        /// <summary>
-        /// Moves by (dx, dy), one axis at a time; a solid box that the body did not already overlap stops it flush.
-        /// Tells whether it was stopped.
-        /// </summary>
+        // Moves by (dx, dy) along one axis; a solid box that the body did not already overlap stops it flush. Tells
+        // whether it was stopped.
         private static bool Move(Transform body, Collider2D own, List<Collider2D> colliders, float dx, float dy)
         {
             Vector3 position = body.position;
@@ -174,7 +140,7 @@ namespace UnityEngine
                 foreach (Collider2D other in colliders)
                 {
                     Box box = other.Bounds();
-                    if (other.gameObject == body.gameObject || other.isTrigger || from.Overlaps(box) || !swept.Overlaps(box))
+                    if (other.gameObject == body.gameObject || other.isTrigger || from.Meets(box, -Box.Epsilon) || !swept.Meets(box, -Box.Epsilon))
                     {
                         continue;
                     }

@@ -5,17 +5,8 @@ using System;
 
 namespace UnityEngine
 {
-    public struct Vector2
+    public record struct Vector2(float x, float y)
     {
-        public float x;
-        public float y;
-
-        public Vector2(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-        }
-
         public static Vector2 right => new Vector2(1f, 0f);
         public static Vector2 left => new Vector2(-1f, 0f);
 
@@ -24,19 +15,8 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
     }
 
-    public struct Vector3
+    public record struct Vector3(float x, float y, float z)
     {
-        public float x;
-        public float y;
-        public float z;
-
-        public Vector3(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
-
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -50,10 +30,7 @@ namespace UnityEngine
     {
         internal float angle;
 
-        internal Quaternion(float angle)
-        {
-            this.angle = angle;
-        }
+        internal Quaternion(float angle) => this.angle = angle;
 
         public Vector3 eulerAngles => new Vector3(0f, 0f, (angle % 360f + 360f) % 360f);
 
@@ -66,21 +43,8 @@ namespace UnityEngine
         }
     }
 
-    public struct Color
+    public record struct Color(float r, float g, float b, float a = 1f)
     {
-        public float r;
-        public float g;
-        public float b;
-        public float a;
-
-        public Color(float r, float g, float b, float a = 1f)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
-
         public static Color green => new Color(0f, 1f, 0f);
         public static Color white => new Color(1f, 1f, 1f);
     }
@@ -126,10 +90,7 @@ namespace UnityEngine
     {
         internal readonly float seconds;
 
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
+        public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
     public sealed class Coroutine : YieldInstruction

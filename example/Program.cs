@@ -89,7 +89,7 @@ public static class Program
     {
         foreach (MonoBehaviour behaviour in target.GetComponents<MonoBehaviour>())
         {
-            MethodInfo method = behaviour.GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes);
+            MethodInfo method = behaviour.GetType().GetMethod(methodName, Type.EmptyTypes);
             if (method != null)
             {
                 method.Invoke(behaviour, null);
@@ -123,6 +123,7 @@ public static class Program
 
     private static string Hex(Color color)
     {
-        return "#" + string.Concat(new[] { color.r, color.g, color.b }.Select(channel => ((int)Math.Round(channel * 255f)).ToString("X2")));
+        float[] channels = { color.r, color.g, color.b };
+        return "#" + string.Concat(channels.Select(channel => ((int)Math.Round(channel * 255f)).ToString("X2")));
     }
 }

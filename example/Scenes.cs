@@ -1,6 +1,5 @@
 // The scenes that Unity would load from scene files, built in code from the game's scripts with their fields set as a
 // scene sets them: build index 0 is the main menu, 1 to 11 the levels, which share one layout.
-using System;
 using System.Reflection;
 using CodeMonkey;
 using TMPro;
@@ -12,9 +11,7 @@ public static class Scenes
     private const int GroundLayer = 8;
     private static GameObject barrel, nail, box;
 
-    /// <summary>
-    /// The scenes, the Barrel, Nail and Box prefabs, and the Resources asset CodeMonkeyAssets.
-    /// </summary>
+    // The scenes, the Barrel, Nail and Box prefabs, and the Resources asset CodeMonkeyAssets.
     public static void Register()
     {
         barrel = Prefab("Barrel", "Barrel", 1f, 1f, 1f);
@@ -111,7 +108,8 @@ public static class Scenes
         Set(boxButton, "Box", box);
         boxButton.SpawnerVector = new Vector3(12f, 8f, 0f);
         Set(Make("BoxSpawner", -2f, 6f).AddComponent<BoxSpawner>(), "Box", box);
-        ButtonCollision finishButton = Solid("FinishButton", 16f, 0.25f, 1f, 0.5f, "Untagged", true).AddComponent<ButtonCollision>();
+        GameObject finish = Solid("FinishButton", 16f, 0.25f, 1f, 0.5f, "Untagged", true);
+        ButtonCollision finishButton = finish.AddComponent<ButtonCollision>();
         Set(finishButton, "FinishButton", true);
         foreach (ButtonCollision button in new[] { boxButton, finishButton })
         {
@@ -120,13 +118,9 @@ public static class Scenes
         }
     }
 
-    /// <summary>
-    /// A scene sets private serialized fields too.
-    /// </summary>
-    private static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-    }
+    // A scene sets private serialized fields too.
+    private static void Set(object target, string field, object value) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 
     private static GameObject Make(string name, float x, float y, Transform parent = null)
     {

@@ -41,16 +41,9 @@ namespace UnityEngine
 
         public static bool GetButtonUp(string buttonName) => buttonName == "Jump" && up.Contains(KeyCode.Space);
 
-        public static float GetAxisRaw(string axisName)
-        {
-            if (axisName != "Horizontal")
-            {
-                return 0f;
-            }
-            bool right = held.Contains(KeyCode.RightArrow) || held.Contains(KeyCode.D);
-            bool left = held.Contains(KeyCode.LeftArrow) || held.Contains(KeyCode.A);
-            return (right ? 1f : 0f) - (left ? 1f : 0f);
-        }
+        public static float GetAxisRaw(string axisName) => axisName != "Horizontal" ? 0f
+            : (GetKey(KeyCode.RightArrow) || GetKey(KeyCode.D) ? 1f : 0f)
+            - (GetKey(KeyCode.LeftArrow) || GetKey(KeyCode.A) ? 1f : 0f);
     }
 
     public static class Application
@@ -75,7 +68,8 @@ namespace UnityEngine
         private static Dictionary<string, string> values;
 
         private static string FilePath => Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS")
-            ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "PlayerPrefs.json");
+            ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d",
+                "PlayerPrefs.json");
 
         private static Dictionary<string, string> Values => values ??= File.Exists(FilePath)
             ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath))

@@ -137,7 +137,8 @@ namespace UnityEngine
             Input.up.Clear();
         }
 
-        internal static List<T> Live<T>() => objects.Where(obj => obj.live).SelectMany(obj => obj.components.OfType<T>()).ToList();
+        internal static List<T> Live<T>() =>
+            objects.Where(obj => obj.live).SelectMany(obj => obj.components.OfType<T>()).ToList();
 
         // Runs Awake once on an active object that has not had it, then on its active children.
         internal static void Awaken(GameObject obj)
@@ -161,7 +162,8 @@ namespace UnityEngine
         internal static void Send(GameObject obj, string message, object argument) =>
             obj.GetComponents<MonoBehaviour>().ToList().ForEach(behaviour => Send(behaviour, message, argument));
 
-        private static void SendAll(string message) => Live<MonoBehaviour>().ForEach(behaviour => Send(behaviour, message, null));
+        private static void SendAll(string message) =>
+            Live<MonoBehaviour>().ForEach(behaviour => Send(behaviour, message, null));
 
         private static void Send(MonoBehaviour behaviour, string message, object argument)
         {
@@ -169,7 +171,8 @@ namespace UnityEngine
             {
                 return;
             }
-            MethodInfo method = behaviour.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            MethodInfo method = behaviour.GetType().GetMethod(message, any);
             object[] arguments = method?.GetParameters().Length == 1 ? new[] { argument } : null;
             method?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, arguments, null);
         }

@@ -55,8 +55,7 @@ namespace UnityEngine
             }
         }
 
-        // A deep copy of the GameObject, its children and their components' fields; references to parts of the copied
-        // tree point to their copies, as Unity's do.
+        // A deep copy of the GameObject, its children and their components, as Unity's.
         private static T Copy<T>(T original, Transform parent, Action<GameObject> place) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
@@ -66,14 +65,7 @@ namespace UnityEngine
             {
                 if (pair.Key is Component component && !(component is Transform))
                 {
-                    for (Type type = component.GetType(); type != typeof(MonoBehaviour) && type != typeof(Component); type = type.BaseType)
-                    {
-                        foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        {
-                            object value = field.GetValue(component);
-                            field.SetValue(pair.Value, value is Object obj && copies.TryGetValue(obj, out Object mapped) ? mapped : value);
-                        }
-                    }
+                    CopyFields(component, pair.Value, copies);
                 }
             }
             copy.name = source.name + "(Clone)";
@@ -81,6 +73,21 @@ namespace UnityEngine
             place?.Invoke(copy);
             Host.Awaken(copy);
             return (T)copies[original];
+        }
+
+        // The fields that the component's own types declare; a reference into the copied tree points to its copy.
+        private static void CopyFields(Component source, Object copy, Dictionary<Object, Object> copies)
+        {
+            BindingFlags declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic
+                | BindingFlags.DeclaredOnly;
+            for (Type type = source.GetType(); type != typeof(MonoBehaviour) && type != typeof(Component); type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(declared))
+                {
+                    object value = field.GetValue(source);
+                    field.SetValue(copy, value is Object obj && copies.TryGetValue(obj, out Object mapped) ? mapped : value);
+                }
+            }
         }
 
         private static GameObject CopyTree(GameObject source, Dictionary<Object, Object> copies)
@@ -123,7 +130,8 @@ namespace UnityEngine
 
         public bool activeSelf => active;
 
-        internal bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy =>
+            active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         // Only objects active in the scene get messages, collide and are found.
         internal bool live => !destroyed && !isAsset && activeInHierarchy;
@@ -275,7 +283,8 @@ namespace UnityEngine
 
         private Vector3 InverseTransformPoint(Vector3 point)
         {
-            Vector3 local = new Quaternion(-localAngle) * ((parentTransform == null ? point : parentTransform.InverseTransformPoint(point)) - localPosition);
+            Vector3 outer = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
+            Vector3 local = new Quaternion(-localAngle) * (outer - localPosition);
             return new Vector3(local.x / localScale.x, local.y / localScale.y, local.z / localScale.z);
         }
     }

@@ -46,10 +46,12 @@ namespace UnityEngine
 
         // Boxes within the margin of each other: a negative margin asks for an overlap, a positive one lets touching count.
         internal bool Meets(Box other, float margin) =>
-            minX < other.maxX + margin && other.minX < maxX + margin && minY < other.maxY + margin && other.minY < maxY + margin;
+            minX < other.maxX + margin && other.minX < maxX + margin
+            && minY < other.maxY + margin && other.minY < maxY + margin;
 
         // The box together with all it passes through on a move by (dx, dy).
-        internal Box Swept(float dx, float dy) => new Box(minX + Math.Min(dx, 0f), minY + Math.Min(dy, 0f), maxX + Math.Max(dx, 0f), maxY + Math.Max(dy, 0f));
+        internal Box Swept(float dx, float dy) =>
+            new Box(minX + Math.Min(dx, 0f), minY + Math.Min(dy, 0f), maxX + Math.Max(dx, 0f), maxY + Math.Max(dy, 0f));
     }
 
     public static class Physics2D
@@ -99,7 +101,9 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     bool moving = a.GetComponent<Rigidbody2D>() != null || b.GetComponent<Rigidbody2D>() != null;
-                    if (!moving || a.gameObject == b.gameObject || !a.gameObject.live || !b.gameObject.live || !a.Bounds().Meets(b.Bounds(), Box.Epsilon))
+                    bool apart = a.gameObject == b.gameObject || !a.gameObject.live || !b.gameObject.live
+                        || !a.Bounds().Meets(b.Bounds(), Box.Epsilon);
+                    if (!moving || apart)
                     {
                         continue;
                     }
@@ -140,14 +144,17 @@ namespace UnityEngine
                 foreach (Collider2D other in colliders)
                 {
                     Box box = other.Bounds();
-                    if (other.gameObject == body.gameObject || other.isTrigger || from.Meets(box, -Box.Epsilon) || !swept.Meets(box, -Box.Epsilon))
+                    bool reached = !from.Meets(box, -Box.Epsilon) && swept.Meets(box, -Box.Epsilon);
+                    if (other.gameObject == body.gameObject || other.isTrigger || !reached)
                     {
                         continue;
                     }
                     stopped = true;
                     float halfWidth = (from.maxX - from.minX) / 2f, halfHeight = (from.maxY - from.minY) / 2f;
-                    position.x = dx > 0f ? Math.Min(position.x, box.minX - halfWidth) : dx < 0f ? Math.Max(position.x, box.maxX + halfWidth) : position.x;
-                    position.y = dy > 0f ? Math.Min(position.y, box.minY - halfHeight) : dy < 0f ? Math.Max(position.y, box.maxY + halfHeight) : position.y;
+                    position.x = dx > 0f ? Math.Min(position.x, box.minX - halfWidth)
+                        : dx < 0f ? Math.Max(position.x, box.maxX + halfWidth) : position.x;
+                    position.y = dy > 0f ? Math.Min(position.y, box.minY - halfHeight)
+                        : dy < 0f ? Math.Max(position.y, box.maxY + halfHeight) : position.y;
                 }
             }
             body.position = position;

@@ -13,7 +13,8 @@ public abstract class PlayTest
 {
     static PlayTest()
     {
-        Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "platformer-tests", "PlayerPrefs.json"));
+        string prefs = Path.Combine(Path.GetTempPath(), "platformer-tests", "PlayerPrefs.json");
+        Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefs);
         Console.SetError(TextWriter.Null);
     }
 

@@ -77,4 +77,15 @@ public class RuleTests : PlayTest
         string[] names = Host.Objects.Select(obj => obj.name).Where(name => name.StartsWith("BarrelClone ")).ToArray();
         Assert.Equal(Enumerable.Range(3, 9).Select(id => "BarrelClone 1" + id), names);
     }
+
+    [Fact]
+    public void NailsShootingRightFlyRight()
+    {
+        Host.LoadScene(1);
+        Obj("NailShooter").GetComponent<NailShooter>().ShootingLeft = false;
+        Play("frames 160");
+        float start = Position("NailClone 11").x;
+        Play("frames 10");
+        Assert.Equal(start + 3f * 0.02f * 10, Position("NailClone 11").x, 3);
+    }
 }

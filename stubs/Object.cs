@@ -216,10 +216,10 @@ namespace UnityEngine
         // Runs the routine to its first yield at once; the host resumes it each frame after Update.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            var started = new Host.Routine { owner = this, body = routine };
-            if (started.Next())
+            var running = new Host.Routine { owner = this, body = routine };
+            if (running.Next())
             {
-                Host.routines.Add(started);
+                Host.routines.Add(running);
             }
             return new Coroutine();
         }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class BarrelSpawner : MonoBehaviour
@@ -8,6 +9,7 @@ public class BarrelSpawner : MonoBehaviour
     private int CloneID = 1;
     [SerializeField] private int AmountOfClones = 10;
     public int BarrelSpawnerNr;
+    private Dictionary<int, GameObject> Clones = new Dictionary<int, GameObject>();
     /// <summary>
     /// Spawns a barrel every SpawnInterval seconds and destroys the one spawned AmountOfClones
     /// spawns earlier, so at most that many stay alive.
@@ -28,17 +30,18 @@ public class BarrelSpawner : MonoBehaviour
     }
     private void SpawnBarrel()
     {
-        // The spawner number keeps clone names unique across spawners, so the Find below only
-        // reaches this spawner's barrels.
+        // Clones are kept by ID, so only this spawner's own barrels are destroyed below.
         string CloneName = "BarrelClone " + BarrelSpawnerNr;
         GameObject NewBarrell = Instantiate(Barrel, transform.position, transform.rotation);
         NewBarrell.name = CloneName + CloneID;
+        Clones[CloneID] = NewBarrell;
         CloneID = CloneID + 1;
         // With AmountOfClones 10, after naming clone 11 the ID is 12 and clone 2 is destroyed;
-        // early on the name matches nothing.
+        // early on no clone has that ID.
         int CloneID2 = CloneID - AmountOfClones;
         // This sets the prefab asset, not the new clone, which sets IsMoving true itself in Start.
         Barrel.GetComponent<Barrel>().IsMoving = true;
-        Destroy(GameObject.Find(CloneName + CloneID2));
+        Clones.Remove(CloneID2, out GameObject OldBarrel);
+        Destroy(OldBarrel);
     }
 }

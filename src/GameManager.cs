@@ -41,6 +41,9 @@ public class GameManager : MonoBehaviour
     {
         Time.timeScale = 1f;
         PauseScreen.SetActive(false);
+        SettingsScreen.SetActive(false);
+        BackButton.SetActive(false);
+        ExitButton.SetActive(false);
         LevelPlaying = true;
     }
 
@@ -85,7 +88,7 @@ public class GameManager : MonoBehaviour
     private void Update()
     {
         if (time > 0)
-            time = time - Time.deltaTime;
+            time = time - Time.unscaledDeltaTime;
 
         if (Input.GetKey(KeyCode.P))
         {

@@ -45,17 +45,15 @@ public class NailShooter : MonoBehaviour
         string CloneName = "NailClone " + NailSpawnerNr;
         GameObject NewNail = Instantiate(Nail, transform.position, transform.rotation);
         NewNail.name = CloneName + CloneID;
-        // Finds the clone by name even though NewNail already refers to it; the name must stay
-        // unique per spawner.
-        GameObject.Find(CloneName + CloneID).GetComponent<Nail>().speed = SpeedOfNail;
+        NewNail.GetComponent<Nail>().speed = SpeedOfNail;
         if (ShootingLeft)
         {
-            GameObject.Find(CloneName + CloneID).GetComponent<Nail>().ShootLeft = true;
+            NewNail.GetComponent<Nail>().ShootLeft = true;
 
         }
         else
         {
-            GameObject.Find(CloneName + CloneID).GetComponent<Nail>().ShootLeft = false;
+            NewNail.GetComponent<Nail>().ShootLeft = false;
         }
         CloneID = CloneID + 1;
     }

@@ -39,6 +39,7 @@ public class PlayerCollision : MonoBehaviour
             DeadCount++;
             DiedMessageText.text = "You died, try to avoid the obstacles";
             DiedMessage.SetActive(true);
+            StopAllCoroutines();
             StartCoroutine(Wait(4, DiedMessage));
             Debug.Log("Obstacle");
             player.transform.position = StartPosition;
@@ -48,6 +49,7 @@ public class PlayerCollision : MonoBehaviour
             DeadCount++;
             DiedMessageText.text = "You died, don't go off the map";
             DiedMessage.SetActive(true);
+            StopAllCoroutines();
             StartCoroutine(Wait(4, DiedMessage));
             Debug.Log("Obstacle");
             player.transform.position = StartPosition;
@@ -58,6 +60,7 @@ public class PlayerCollision : MonoBehaviour
             DeadCount++;
             DiedMessageText.text = "You died, try to avoid the obstacles";
             DiedMessage.SetActive(true);
+            StopAllCoroutines();
             StartCoroutine(Wait(4, DiedMessage));
             Debug.Log("Barrel");
             player.transform.position = StartPosition;
@@ -89,7 +92,7 @@ public class PlayerCollision : MonoBehaviour
     public void Update()
     {
         // Restart is blocked once the level is complete.
-        if(Input.GetKey(KeyCode.R) && LevelPlaying)
+        if(Input.GetKeyDown(KeyCode.R) && LevelPlaying)
         {
             GameManagerObject.GetComponent<GameManager>().Restart();
             Debug.Log("Restart");
@@ -100,6 +103,7 @@ public class PlayerCollision : MonoBehaviour
         DeadCount++;
         DiedMessageText.text = "You died, try to avoid the obstacles";
         DiedMessage.SetActive(true);
+        StopAllCoroutines();
         StartCoroutine(Wait(4, DiedMessage));
         Debug.Log("Barrel");
         player.transform.position = StartPosition;

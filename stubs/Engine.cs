@@ -10,7 +10,9 @@ namespace UnityEngine
     public static class Time
     {
         // Every frame lasts 0.02 s of game time, scaled.
-        public static float deltaTime => 0.02f * timeScale;
+        public static float deltaTime => unscaledDeltaTime * timeScale;
+
+        public static float unscaledDeltaTime => 0.02f;
 
         public static float timeScale { get; set; } = 1f;
 
@@ -34,6 +36,8 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
+
+        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 
         public static bool GetButton(string buttonName) => buttonName == "Jump" && held.Contains(KeyCode.Space);
 

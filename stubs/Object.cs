@@ -223,6 +223,8 @@ namespace UnityEngine
             }
             return new Coroutine();
         }
+
+        public void StopAllCoroutines() => Host.routines.RemoveAll(routine => routine.owner == this);
     }
 
     // Positions and turns are kept local to the parent; this game turns objects about z only.

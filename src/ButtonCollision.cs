@@ -48,11 +48,11 @@ public class ButtonCollision : MonoBehaviour
         CloneID = CloneID + 1;
     }
     /// <summary>
-    /// The seconds argument is ignored; the message always hides after 4 seconds.
+    /// Hides the message after the given seconds of scaled time.
     /// </summary>
     static IEnumerator Wait(int seconds, GameObject obj)
     {
-        yield return new WaitForSeconds(4.0f);
+        yield return new WaitForSeconds(seconds);
         obj.SetActive(false);
     }
 }

@@ -38,10 +38,10 @@ public class BarrelSpawner : MonoBehaviour
         CloneID = CloneID + 1;
         // With AmountOfClones 10, after naming clone 11 the ID is 12 and clone 2 is destroyed;
         // early on no clone has that ID.
-        int CloneID2 = CloneID - AmountOfClones;
+        int OldCloneID = CloneID - AmountOfClones;
         // This sets the prefab asset, not the new clone, which sets IsMoving true itself in Start.
         Barrel.GetComponent<Barrel>().IsMoving = true;
-        Clones.Remove(CloneID2, out GameObject OldBarrel);
+        Clones.Remove(OldCloneID, out GameObject OldBarrel);
         Destroy(OldBarrel);
     }
 }

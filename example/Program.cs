@@ -1,4 +1,4 @@
-// The start: does the Unity player's part for the game's scenes. It loads the main menu, then reads commands from
+// Does the Unity player's part for the game's scenes. It loads the main menu, then reads commands from
 // standard input, one a line, until input ends or the game quits (see README.md).
 using System;
 using System.IO;

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The rules that the jobs rest on, each from the start of level 1.
+// The rules that the game rests on, each from the start of level 1.
 public class RuleTests : PlayTest
 {
     public RuleTests()

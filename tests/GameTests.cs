@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// One test for each job of the game, played the way a player goes.
-public class JobTests : PlayTest
+// One test for each part of the game, played the way a player goes.
+public class GameTests : PlayTest
 {
     [Fact]
     public void MainMenuSwitchesPanelsAndExits()
